@@ -1,0 +1,7 @@
+namespace Zensaro.Core.Common
+{
+    public enum Category
+    {
+        Error
+    }
+}

@@ -1,0 +1,7 @@
+namespace Zensaro.Core.Common
+{
+    public enum Severity
+    {
+        Error
+    }
+}
