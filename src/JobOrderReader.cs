@@ -30,12 +30,8 @@ namespace Zensaro.WorkflowFramework
         private const string LastModified = "lastModified";
         private const string IsReadOnly = "isReadOnly";
         private const string ExistsOnServer = "existsOnServer";
-        /// <summary>
-        /// IsRequired and OverwriteOutputFiles read the same attribute as ExistsOnServer, so all
-        /// three get the same value.
-        /// </summary>
-        private const string IsRequired = "existsOnServer";
-        private const string OverwriteOutputFiles = "existsOnServer";
+        private const string IsRequired = "isRequired";
+        private const string OverwriteOutputFiles = "overwriteOutputFiles";
 
         private const string ParameterSet = "ParameterSet";
         private const string SubgroupType = "subgroupType";
@@ -164,7 +160,7 @@ namespace Zensaro.WorkflowFramework
                     Boolean.TryParse(root.Attributes[OverwriteOutputFiles].Value, out overwriteOutputFiles);
                     jo.OverwriteOutputFiles = overwriteOutputFiles;
                 }
-                // A new set is made for every child node, but only ParameterSet elements fill it.
+                // Every child node adds a set, but only ParameterSet elements fill it.
                 for (var i = 0; i < root.ChildNodes.Count; i++)
                 {
                     parameterSet = new ParameterSet();
@@ -253,10 +249,8 @@ namespace Zensaro.WorkflowFramework
                             }
                         }
                     }
+                    jo.ParameterSets.Add(parameterSet);
                 }
-                // Only the set from the last child node is added, so the result holds at most one
-                // set, and it is empty when the last child is not a ParameterSet.
-                jo.ParameterSets.Add(parameterSet);
             }
             return jo;
         }

@@ -75,23 +75,16 @@ namespace Zensaro.WorkflowFramework.Tests
         [Fact]
         public void GroupParametersByErrorStrategy_GroupsAllSetsAndRejectsUndefinedStrategy()
         {
-            var first = new Parameter { Strategy = ErrorStrategy.Fail };
-            var second = new Parameter { Strategy = ErrorStrategy.Fail };
-            var jo = new JobOrder
-            {
-                ParameterSets = new List<ParameterSet>
-                {
-                    new ParameterSet { Parameters = new List<Parameter> { first } },
-                    new ParameterSet { Parameters = new List<Parameter> { second } }
-                }
-            };
+            using var folder = new TempFolder();
+            var jo = new JobOrderReader().ReadJobOrder(folder.Write("jo.xml",
+                "<JobOrder><ParameterSet><Parameter source=\"a\" /></ParameterSet><ParameterSet><Parameter source=\"b\" errorStrategy=\"Fail\" /></ParameterSet></JobOrder>"));
             var groups = new Dictionary<ErrorStrategy, List<Parameter>>();
             var message = string.Empty;
 
             Assert.True(m_Handler.GroupParametersByErrorStrategy(jo, ref message, ref groups));
-            Assert.Equal(new[] { first, second }, groups[ErrorStrategy.Fail]);
+            Assert.Equal(new[] { "a", "b" }, groups[ErrorStrategy.Fail].Select(p => p.Source));
 
-            second.Strategy = (ErrorStrategy)7;
+            jo.ParameterSets[1].Parameters[0].Strategy = (ErrorStrategy)7;
             groups = new Dictionary<ErrorStrategy, List<Parameter>>();
             Assert.False(m_Handler.GroupParametersByErrorStrategy(jo, ref message, ref groups));
             Assert.Equal(string.Format(Resource.StrategyUnknown, 7), message);

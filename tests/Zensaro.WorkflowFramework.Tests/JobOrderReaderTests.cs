@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 namespace Zensaro.WorkflowFramework.Tests
@@ -41,6 +42,26 @@ namespace Zensaro.WorkflowFramework.Tests
             // "copy" is not a member name as written, so it becomes Unknown
             Assert.Equal(FileHandler.Unknown, set.Parameters[1].Action);
             Assert.Equal("false", set.Parameters[1].RequiredFile);
+        }
+
+        [Fact]
+        public void ReadJobOrder_KeepsEverySetAndEachFlag()
+        {
+            using var folder = new TempFolder();
+            var file = folder.Write("jo.xml",
+                @"<JobOrder isRequired=""true"" overwriteOutputFiles=""true"" existsOnServer=""false"">
+                  <ParameterSet subgroupName=""First""><Parameter source=""a"" /></ParameterSet>
+                  <ParameterSet subgroupName=""Second""><Parameter source=""b"" /><Parameter source=""c"" /></ParameterSet>
+                </JobOrder>");
+
+            var jo = new JobOrderReader().ReadJobOrder(file);
+
+            Assert.True(jo.IsRequired);
+            Assert.True(jo.OverwriteOutputFiles);
+            Assert.False(jo.ExistsOnServer);
+            Assert.Equal(new[] { "First", "Second" }, jo.ParameterSets.Select(s => s.SubgroupName));
+            Assert.Equal(new[] { "a" }, jo.ParameterSets[0].Parameters.Select(p => p.Source));
+            Assert.Equal(new[] { "b", "c" }, jo.ParameterSets[1].Parameters.Select(p => p.Source));
         }
     }
 }
