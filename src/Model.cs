@@ -247,8 +247,19 @@ namespace Zensaro.WorkflowFramework {
         public string reportType { get; set; }
     }
 
+    /// <summary>
+    /// Report settings from the Dx Settings file, one per Parameter element.
+    /// </summary>
     public class DxParameter
-    { }
+    {
+        public PdfParameter clinicalReportTemplate { get; set; }
+        public PdfParameter resultsSummaryReportTemplate { get; set; }
+        public PdfParameter qcFailedReportTemplate { get; set; }
+        public string dataRedaction { get; set; }
+        public bool angleOfGeneNames { get; set; }
+        public uint leftBufferSize { get; set; }
+        public uint rightBufferSize { get; set; }
+    }
 
     /// <summary>
     /// Filled from the property's attribute (template) and the element's "extension" attribute.
