@@ -43,7 +43,7 @@ namespace Zensaro.WorkflowFramework
                                     // A PdfParameter property takes its template from the
                                     // attribute of its own name and its extension from the
                                     // "extension" attribute on the same element.
-                                    PdfParameter _pdfparam = new PdfParameter() { extension = Convert.ToString(reportNode.Attributes["extension"].Value), template = Convert.ToString(reportNode.Attributes[pInfo.Name].Value) };
+                                    PdfParameter _pdfparam = new PdfParameter() { extension = Convert.ToString(reportNode.Attributes["extension"]?.Value), template = Convert.ToString(reportNode.Attributes[pInfo.Name].Value) };
                                     pInfo.SetValue(_param,_pdfparam, null);
                                     // Only the first property with a usable attribute is set per
                                     // Parameter element, so each element carries one setting.

@@ -10,6 +10,8 @@ namespace Zensaro.WorkflowFramework
     public class JobOrderFileHandler
     {
         private Core.Common.ILogger m_Logger;
+        // Destinations that CopyDNO found already there, which undo must leave in place.
+        private readonly HashSet<string> m_ExistingDestinations = new HashSet<string>();
         /// <summary>
         /// Checks every parameter before anything runs and stops at the first problem, leaving its
         /// text in message. ReadOnly entries are skipped without any check, even on their paths.
@@ -137,13 +139,13 @@ namespace Zensaro.WorkflowFramework
                     break;
 
                 case FileHandler.Move:
-                    // The compare is exact text, so the same file written with a different case is
-                    // copied and then deleted as its own source.
+                    // The compare is exact text, so the same file written with a different case
+                    // counts as an existing destination where the file system ignores case.
                     if (param.Source != param.Destination)
                     {
-                        // Delete runs only after the copy returns true. When the destination
-                        // already exists the copy counts as done and the source is still deleted.
-                        ret = (CopyFileDoNotOverwrite(param, ref message) && DeleteFile(param.Source, ref message));
+                        // Delete runs only after the copy returns true; an existing destination
+                        // fails the move and keeps the source.
+                        ret = (CopyDestExistErr(param, ref message) && DeleteFile(param.Source, ref message));
                     }
                     else { ret = true; }
                     break;
@@ -192,7 +194,8 @@ namespace Zensaro.WorkflowFramework
         }
         /// <summary>
         /// Undo the execution.
-        /// FileHandler.CopyDNO and FileHandler.CopyDEE: the destination file is deleted if it exists.
+        /// FileHandler.CopyDNO and FileHandler.CopyDEE: the destination file is deleted if it exists,
+        /// unless CopyDNO found it there and kept it.
         /// FileHandler.Copy, FileHandler.Delete, FileHandler.ReadOnly and FileHandler.DeleteFolder: no undo needed.
         /// Other actions cannot be undone.
         /// </summary>
@@ -206,7 +209,7 @@ namespace Zensaro.WorkflowFramework
             {
                 case FileHandler.CopyDNO:	// delete the destination file if exist
                 case FileHandler.CopyDEE:
-                    if (System.IO.File.Exists(param.Destination))
+                    if (System.IO.File.Exists(param.Destination) && !m_ExistingDestinations.Contains(param.Destination))
                         ret = DeleteFile(param.Destination, ref message);
                     break;
 
@@ -265,13 +268,18 @@ namespace Zensaro.WorkflowFramework
             if (param.Source.Contains("*"))
                 return CopyWildCardFiles(param, false, ref message);
 
-            // An existing destination counts as success without copying, so the result does not
-            // show whether anything was copied.
-            return System.IO.File.Exists(param.Destination) || CopyFile(param, false, ref message);
+            // An existing destination counts as success without copying; it is noted so that undo
+            // keeps it.
+            if (System.IO.File.Exists(param.Destination))
+            {
+                m_ExistingDestinations.Add(param.Destination);
+                return true;
+            }
+            return CopyFile(param, false, ref message);
         }
         /// <summary>
         /// Copies each file matching the source pattern into the destination's folder under its own
-        /// name, and always returns true; failed copies only leave text in message. Skipped files
+        /// name, and returns false when any copy failed, leaving its text in message. Skipped files
         /// append to message instead of replacing it.
         /// </summary>
         public bool CopyWildCardFiles(Parameter param, bool overwrite, ref string message)
@@ -284,6 +292,7 @@ namespace Zensaro.WorkflowFramework
             // One Parameter object is reused for every file. Its RequiredFile is left unset, so a
             // missing file is not reported.
             var param_ = new Parameter();
+            var ret = true;
             foreach (var file in files)
             {
                 param_.Source = file;
@@ -297,13 +306,14 @@ namespace Zensaro.WorkflowFramework
                     else
                     {
                         message += string.Format(global::JobOrderReader.JobOrderReaderResource.DestinationFilePathIsExist,
-                            param.Source, param.Destination);
+                            param_.Source, param_.Destination);
                         continue;
                     }
                 }
-                CopyFile(param_, overwrite, ref message);
+                if (!CopyFile(param_, overwrite, ref message))
+                    ret = false;
             }
-            return true;
+            return ret;
         }
 
         public bool CopyDestExistErr(Parameter param, ref string message)

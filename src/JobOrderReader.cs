@@ -160,7 +160,7 @@ namespace Zensaro.WorkflowFramework
                     Boolean.TryParse(root.Attributes[OverwriteOutputFiles].Value, out overwriteOutputFiles);
                     jo.OverwriteOutputFiles = overwriteOutputFiles;
                 }
-                // Every child node adds a set, but only ParameterSet elements fill it.
+                // Each ParameterSet element adds a set; other child nodes are skipped.
                 for (var i = 0; i < root.ChildNodes.Count; i++)
                 {
                     parameterSet = new ParameterSet();
@@ -243,13 +243,13 @@ namespace Zensaro.WorkflowFramework
                                             // CopyFile's string compare always has a value.
                                             parameter.RequiredFile = "false";
                                         }
+                                        parameterSet.Parameters.Add(parameter);
                                     }
-                                    parameterSet.Parameters.Add(parameter);
                                 }
                             }
                         }
+                        jo.ParameterSets.Add(parameterSet);
                     }
-                    jo.ParameterSets.Add(parameterSet);
                 }
             }
             return jo;

@@ -99,7 +99,7 @@ namespace Zensaro.WorkflowFramework {
                             {
                                 var nodeParameter = node.ChildNodes[j];
                                 // if the node is ArrRequired node
-                                if (nodeParameter.Attributes[ArrRequired] != null)
+                                if (nodeParameter.Attributes != null && nodeParameter.Attributes[ArrRequired] != null)
                                 {
                                     var temp = false;
                                     bool.TryParse(nodeParameter.Attributes[ArrRequired].Value, out temp);
@@ -140,7 +140,7 @@ namespace Zensaro.WorkflowFramework {
                                             {
                                                 var pdfPara = new PdfParameter
                                                 {
-                                                    @extension = Convert.ToString(nodeParameter.Attributes["extension"].Value),
+                                                    @extension = Convert.ToString(nodeParameter.Attributes["extension"]?.Value),
                                                     template = Convert.ToString(nodeParameter.Attributes[fieldInfo.Name].Value)
                                                 };
                                                 fieldInfo.SetValue(parameter, pdfPara, null);

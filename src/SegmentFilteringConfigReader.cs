@@ -38,10 +38,9 @@ namespace Zensaro.WorkflowFramework
             {
                 foreach (XmlNode reportNode in node.ChildNodes)
                 {
-                    // Only the root's first child is examined: if it is not a non-empty
-                    // segmentFilterSettings element, reading stops with defaults.
+                    // Children before the first non-empty segmentFilterSettings element are skipped.
                     if (reportNode.Name != SegmentFilterSettings || !reportNode.HasChildNodes)  //FilterLimitSettings>>SegmentFilterSettings
-                        break;
+                        continue;
                     foreach (XmlNode filterLimitSetting in reportNode.ChildNodes)
                     {
                         string filterValue = string.Empty;                        

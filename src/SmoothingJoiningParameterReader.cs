@@ -48,10 +48,10 @@ namespace Zensaro.WorkflowFramework
                                         // is skipped.
                                         if (pInfo.Name == var.Name && var.HasChildNodes && !string.IsNullOrWhiteSpace(var.FirstChild.Value))
                                         {
-                                            // Convert.ChangeType uses the current culture, and a
+                                            // Numbers are read with the invariant culture, and a
                                             // negative or non-numeric value for a uint property
                                             // throws.
-                                            pInfo.SetValue(_param, Convert.ChangeType(var.FirstChild.Value, pInfo.PropertyType), null);
+                                            pInfo.SetValue(_param, Convert.ChangeType(var.FirstChild.Value, pInfo.PropertyType, System.Globalization.CultureInfo.InvariantCulture), null);
                                             break;
                                         }
                                     }

@@ -125,6 +125,13 @@ namespace Zensaro.WorkflowFramework.Tests
             Assert.True(Execute(FileHandler.MoveOverwrite, moved, overwritten, out _));
             Assert.False(File.Exists(moved));
             Assert.Equal("a", File.ReadAllText(overwritten));
+
+            // A plain Move onto an existing file fails and keeps both files.
+            var kept = folder.Write("in/c.txt", "c");
+            Assert.False(Execute(FileHandler.Move, kept, overwritten, out var message));
+            Assert.Equal(string.Format(Resource.DestinationFilePathIsExist, kept, Path.GetDirectoryName(overwritten)), message);
+            Assert.Equal("c", File.ReadAllText(kept));
+            Assert.Equal("a", File.ReadAllText(overwritten));
         }
 
         [Fact]
@@ -161,6 +168,7 @@ namespace Zensaro.WorkflowFramework.Tests
 
             Assert.True(Execute(FileHandler.Copy, Path.Combine(folder.Path, "in", "*.txt"), Path.Combine(folder.Path, "out", "x"), out _));
             Assert.Equal(new[] { "a.txt", "b.txt" }, Directory.GetFiles(Path.Combine(folder.Path, "out")).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.False(Execute(FileHandler.Copy, Path.Combine(folder.Path, "in", "*.txt"), Path.Combine(folder.Path, "missing", "x"), out _));
 
             Assert.True(Execute(FileHandler.Rename, Path.Combine(folder.Path, "in", "*.dat"), "renamed", out _));
             Assert.Equal("c", File.ReadAllText(Path.Combine(folder.Path, "in", "renamed.dat")));
@@ -205,6 +213,14 @@ namespace Zensaro.WorkflowFramework.Tests
             Assert.True(m_Handler.UndoExecuteParameter(new Parameter { Action = FileHandler.CopyDNO, Destination = dno }, ref message));
             Assert.True(m_Handler.UndoExecuteParameter(new Parameter { Action = FileHandler.CopyDEE, Destination = dee }, ref message));
             Assert.False(File.Exists(dno) || File.Exists(dee));
+
+            // A destination that CopyDNO found already there is not the job's to delete.
+            var source = folder.Write("in/a.txt", "new");
+            var kept = folder.Write("kept.txt", "old");
+            var param = new Parameter { Action = FileHandler.CopyDNO, Source = source, Destination = kept, RequiredFile = "false" };
+            Assert.True(m_Handler.ExecuteParameter(param, ref message));
+            Assert.True(m_Handler.UndoExecuteParameter(param, ref message));
+            Assert.Equal("old", File.ReadAllText(kept));
 
             Assert.False(m_Handler.UndoExecuteParameter(new Parameter { Action = FileHandler.Move }, ref message));
             Assert.Equal(string.Format(Resource.UndoTheActionUnResolved, FileHandler.Move), message);

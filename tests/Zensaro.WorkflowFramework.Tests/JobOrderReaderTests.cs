@@ -51,7 +51,8 @@ namespace Zensaro.WorkflowFramework.Tests
             var file = folder.Write("jo.xml",
                 @"<JobOrder isRequired=""true"" overwriteOutputFiles=""true"" existsOnServer=""false"">
                   <ParameterSet subgroupName=""First""><Parameter source=""a"" /></ParameterSet>
-                  <ParameterSet subgroupName=""Second""><Parameter source=""b"" /><Parameter source=""c"" /></ParameterSet>
+                  <ParameterSet subgroupName=""Second""><Parameter source=""b"" /><!-- note --><Parameter source=""c"" /></ParameterSet>
+                  <!-- comments are neither sets nor parameters -->
                 </JobOrder>");
 
             var jo = new JobOrderReader().ReadJobOrder(file);

@@ -9,7 +9,9 @@ namespace Zensaro.WorkflowFramework.Tests
         {
             using var folder = new TempFolder();
             var file = folder.Write("filter.xml",
-                @"<FilterLimitSettings><segmentFilterSettings>
+                @"<FilterLimitSettings>
+                  <regionFilterSettings><BioRegionFilterSetting bioRegionID=""1"" /></regionFilterSettings>
+                  <segmentFilterSettings>
                     <FilterLimitSetting annotationType=""/experiment/copynumber/gain?segments"" markerCountFilteringEnabled=""true"" minimumMarkerCount=""10"" />
                     <FilterLimitSetting annotationType=""/experiment/copynumber/loss?segments"" lengthFilteringEnabled=""true"" minimumLength=""200"" />
                     <FilterLimitSetting annotationType=""/Experiment/LOH?segments"" minimumMarkerCount=""30"" minimumLength=""3000"" />

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Xunit;
 
 namespace Zensaro.WorkflowFramework.Tests
@@ -11,15 +12,19 @@ namespace Zensaro.WorkflowFramework.Tests
             var file = folder.Write("rules.xml",
                 @"<DataProcessConfiguration><dataProcessRules><CopyNumberSmoothRule>
                     <smoothEnabled>true</smoothEnabled>
-                    <smoothMaximumStateJump>3</smoothMaximumStateJump>
+                    <smoothMaximumStateJump>0.5</smoothMaximumStateJump>
                     <joinMaximumMarkerCount>50</joinMaximumMarkerCount>
                     <joinLimitLength></joinLimitLength>
                   </CopyNumberSmoothRule></dataProcessRules></DataProcessConfiguration>");
 
+            // The file's numbers are written with a decimal point whatever the machine's culture.
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             var rules = new SmoothingJoiningParameterReader().ReadDataProcessRules(file);
+            CultureInfo.CurrentCulture = culture;
 
             Assert.True(rules.smoothEnabled);
-            Assert.Equal(3d, rules.smoothMaximumStateJump);
+            Assert.Equal(0.5, rules.smoothMaximumStateJump);
             Assert.Equal(50u, rules.joinMaximumMarkerCount);
             Assert.False(rules.joinLimitLength);
             Assert.False(rules.joinEnabled);

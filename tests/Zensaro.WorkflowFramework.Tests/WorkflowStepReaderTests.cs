@@ -48,6 +48,7 @@ namespace Zensaro.WorkflowFramework.Tests
             using var folder = new TempFolder();
             var file = folder.Write("qc.xml",
                 @"<WorkflowStep><ParameterSet>
+                    <!-- QC settings -->
                     <Parameter qcconfigfile=""qc.xml"" workflowDisplayName=""QC"" />
                     <Parameter dataSource=""one"" arrFile=""a.arr"" />
                   </ParameterSet></WorkflowStep>");
