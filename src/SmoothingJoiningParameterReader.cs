@@ -41,17 +41,17 @@ namespace Zensaro.WorkflowFramework
                                 PropertyInfo[] _propertyInfo = _param.GetType().GetProperties();
                                 foreach (PropertyInfo pInfo in _propertyInfo)
                                 {
-                                    foreach (XmlNode var in dataprocess.ChildNodes)
+                                    foreach (XmlNode settingNode in dataprocess.ChildNodes)
                                     {
                                         // Value is the element's first child text, so an empty
                                         // element or one starting with a comment or child element
                                         // is skipped.
-                                        if (pInfo.Name == var.Name && var.HasChildNodes && !string.IsNullOrWhiteSpace(var.FirstChild.Value))
+                                        if (pInfo.Name == settingNode.Name && settingNode.HasChildNodes && !string.IsNullOrWhiteSpace(settingNode.FirstChild.Value))
                                         {
                                             // Numbers are read with the invariant culture, and a
                                             // negative or non-numeric value for a uint property
                                             // throws.
-                                            pInfo.SetValue(_param, Convert.ChangeType(var.FirstChild.Value, pInfo.PropertyType, System.Globalization.CultureInfo.InvariantCulture), null);
+                                            pInfo.SetValue(_param, Convert.ChangeType(settingNode.FirstChild.Value, pInfo.PropertyType, System.Globalization.CultureInfo.InvariantCulture), null);
                                             break;
                                         }
                                     }
