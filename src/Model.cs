@@ -4,7 +4,7 @@ using System.Reflection;
 
 namespace Zensaro.WorkflowFramework { 
     /// <summary>
-    /// WorkflowStepReader contains methods that are used to read workflow step xml file into job ordre model.
+    /// WorkflowStepReader contains methods that are used to read workflow step xml file into workflow step model.
     /// </summary>
     public class WorkflowStepReader
     {
@@ -30,14 +30,14 @@ namespace Zensaro.WorkflowFramework {
         #endregion constants
 
         /// <summary>
-        /// Read job step into job_order model
+        /// Read workflow step xml file into workflow step model
         /// </summary>
         /// <param name="filefullname">fileName with path</param>
-        /// <returns>JobOrder</returns>
+        /// <returns>WorkflowStep</returns>
         public WorkflowStep ReadWorkflowStep<T>(string filefullname)
         {
-            var jo = new WorkflowStep();
-            jo.ParameterSets = new List<WSParameterSet>();
+            var workflowStep = new WorkflowStep();
+            workflowStep.ParameterSets = new List<WSParameterSet>();
 
             var xmldoc = new System.Xml.XmlDocument();
             xmldoc.XmlResolver = null;
@@ -48,23 +48,23 @@ namespace Zensaro.WorkflowFramework {
             {
                 if (root.Attributes[WspGUID] != null)
                 {
-                    Guid joGUID;
-                    Guid.TryParse(root.Attributes[WspGUID].Value, out joGUID);
-                    jo.WspGUID = joGUID;
+                    Guid wspGUID;
+                    Guid.TryParse(root.Attributes[WspGUID].Value, out wspGUID);
+                    workflowStep.WspGUID = wspGUID;
                 }
                 if (root.Attributes[WspType] != null)
                 {
-                    jo.WspType = root.Attributes[WspType].Value;
+                    workflowStep.WspType = root.Attributes[WspType].Value;
                 }
                 if (root.Attributes[FileVersion] != null)
                 {
-                    jo.FileVersion = root.Attributes[FileVersion].Value;
+                    workflowStep.FileVersion = root.Attributes[FileVersion].Value;
                 }
                 if (root.Attributes[CreatedOn] != null)
                 {
                     DateTime createdOn;
                     DateTime.TryParse(root.Attributes[CreatedOn].Value, out createdOn);
-                    jo.CreatedOn = createdOn;
+                    workflowStep.CreatedOn = createdOn;
                 }
 
                 for (var i = 0; i < root.ChildNodes.Count; i++)
@@ -76,8 +76,7 @@ namespace Zensaro.WorkflowFramework {
                     // sets.
                     if (ParameterSet == root.ChildNodes[i].Name)
                     {
-                        var type = typeof(T);
-                        var parameter = (T)Activator.CreateInstance(type);
+                        var parameter = Activator.CreateInstance<T>();
 
                         var node = root.ChildNodes[i];
                         if (node.Attributes != null)
@@ -101,9 +100,9 @@ namespace Zensaro.WorkflowFramework {
                                 // if the node is ArrRequired node
                                 if (nodeParameter.Attributes != null && nodeParameter.Attributes[ArrRequired] != null)
                                 {
-                                    var temp = false;
-                                    bool.TryParse(nodeParameter.Attributes[ArrRequired].Value, out temp);
-                                    parameterSet.ArrRequired = temp;
+                                    var arrRequired = false;
+                                    bool.TryParse(nodeParameter.Attributes[ArrRequired].Value, out arrRequired);
+                                    parameterSet.ArrRequired = arrRequired;
                                 }
                                 else if (Parameter == nodeParameter.Name)
                                 {
@@ -111,46 +110,46 @@ namespace Zensaro.WorkflowFramework {
                                     // property such as dataSource appends a new entry to
                                     // dataSources each time one Parameter element carries that
                                     // attribute.
-                                    var fieldInfos = parameter.GetType().GetProperties();
-                                    foreach (var fieldInfo in fieldInfos)
+                                    var propertyInfos = parameter.GetType().GetProperties();
+                                    foreach (var propertyInfo in propertyInfos)
                                     {
                                         // Each property is set only when an attribute has the
                                         // same, case-sensitive, name.
-                                        if (nodeParameter.Attributes[fieldInfo.Name] != null)
+                                        if (nodeParameter.Attributes[propertyInfo.Name] != null)
                                         {
                                             // if the property type is GenerateReportsDataSource, create GenerateReportsDataSource 
                                             // object and set the property with it.
-                                            if (fieldInfo.PropertyType.Equals(typeof(GenerateReportsDataSource)))
+                                            if (propertyInfo.PropertyType.Equals(typeof(GenerateReportsDataSource)))
                                             {
                                                 // The data source is built from the same element's
                                                 // attributes, so its fields share names with the
                                                 // parameter's own attributes.
                                                 var dataSource = new GenerateReportsDataSource();
-                                                var dataSourceFieldInfos = dataSource.GetType().GetProperties();
-                                                foreach (var dataSourceFieldInfo in dataSourceFieldInfos)
+                                                var dataSourcePropertyInfos = dataSource.GetType().GetProperties();
+                                                foreach (var dataSourcePropertyInfo in dataSourcePropertyInfos)
                                                 {
-                                                    if (nodeParameter.Attributes[dataSourceFieldInfo.Name] != null)
+                                                    if (nodeParameter.Attributes[dataSourcePropertyInfo.Name] != null)
                                                     {
-                                                        dataSourceFieldInfo.SetValue(dataSource, Convert.ToString(nodeParameter.Attributes[dataSourceFieldInfo.Name].Value), null);
+                                                        dataSourcePropertyInfo.SetValue(dataSource, nodeParameter.Attributes[dataSourcePropertyInfo.Name].Value, null);
                                                     }
                                                 }
-                                                fieldInfo.SetValue(parameter, dataSource, null);
+                                                propertyInfo.SetValue(parameter, dataSource, null);
                                             }
-                                            else if (fieldInfo.PropertyType.Equals(typeof(PdfParameter)))
+                                            else if (propertyInfo.PropertyType.Equals(typeof(PdfParameter)))
                                             {
                                                 var pdfPara = new PdfParameter
                                                 {
-                                                    @extension = Convert.ToString(nodeParameter.Attributes["extension"]?.Value),
-                                                    template = Convert.ToString(nodeParameter.Attributes[fieldInfo.Name].Value)
+                                                    extension = nodeParameter.Attributes["extension"]?.Value,
+                                                    template = nodeParameter.Attributes[propertyInfo.Name].Value
                                                 };
-                                                fieldInfo.SetValue(parameter, pdfPara, null);
+                                                propertyInfo.SetValue(parameter, pdfPara, null);
                                             }
                                             else
                                             {
                                                 // Conversion uses the current culture, so "true",
                                                 // "12" and similar must parse for the property type
                                                 // or an exception stops the read.
-                                                fieldInfo.SetValue(parameter, Convert.ChangeType(nodeParameter.Attributes[fieldInfo.Name].Value, fieldInfo.PropertyType), null);
+                                                propertyInfo.SetValue(parameter, Convert.ChangeType(nodeParameter.Attributes[propertyInfo.Name].Value, propertyInfo.PropertyType), null);
                                             }
                                         }
                                     }
@@ -160,10 +159,10 @@ namespace Zensaro.WorkflowFramework {
                         // One T is added per ParameterSet, even when it has no Parameter child.
                         parameterSet.Parameters.Add(parameter);
                     }
-                    jo.ParameterSets.Add(parameterSet);
+                    workflowStep.ParameterSets.Add(parameterSet);
                 }
             }
-            return jo;
+            return workflowStep;
         }
     }
 
