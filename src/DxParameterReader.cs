@@ -26,9 +26,8 @@ namespace Zensaro.WorkflowFramework
             //Verify it's the right one
             if ((node != null) && (node.Name == DxParameterReader.Settings))
             {
-                foreach (var configNode in node.ChildNodes)
+                foreach (XmlNode reportNode in node.ChildNodes)
                 {
-                    XmlNode reportNode = configNode as XmlNode;
                     if (reportNode.Name == DxParameterReader.Parameter)
                     {
                         PropertyInfo[] _propertyInfo = _param.GetType().GetProperties();
@@ -43,7 +42,7 @@ namespace Zensaro.WorkflowFramework
                                     // A PdfParameter property takes its template from the
                                     // attribute of its own name and its extension from the
                                     // "extension" attribute on the same element.
-                                    PdfParameter _pdfparam = new PdfParameter() { extension = Convert.ToString(reportNode.Attributes["extension"]?.Value), template = Convert.ToString(reportNode.Attributes[pInfo.Name].Value) };
+                                    PdfParameter _pdfparam = new PdfParameter() { extension = reportNode.Attributes["extension"]?.Value, template = reportNode.Attributes[pInfo.Name].Value };
                                     pInfo.SetValue(_param,_pdfparam, null);
                                     // Only the first property with a usable attribute is set per
                                     // Parameter element, so each element carries one setting.
