@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 namespace Zensaro.WorkflowFramework
 {
     /// <summary>
@@ -184,7 +183,7 @@ namespace Zensaro.WorkflowFramework
             string fileName = System.IO.Path.GetFileName(param.Source);
             string path = System.IO.Path.GetDirectoryName(param.Source);
             string[] fileList = System.IO.Directory.GetFiles(path, fileName);
-            if (fileList.Count() != 1)
+            if (fileList.Length != 1)
             {
                 return false;
             }
@@ -291,26 +290,26 @@ namespace Zensaro.WorkflowFramework
             var files = System.IO.Directory.GetFiles(sourceDir, fileFilter); // fileFilter spec with *
             // One Parameter object is reused for every file. Its RequiredFile is left unset, so a
             // missing file is not reported.
-            var param_ = new Parameter();
+            var fileParameter = new Parameter();
             var ret = true;
             foreach (var file in files)
             {
-                param_.Source = file;
-                param_.Destination = System.IO.Path.Combine(destDir, System.IO.Path.GetFileName(file));
-                if (System.IO.File.Exists(param_.Destination))
+                fileParameter.Source = file;
+                fileParameter.Destination = System.IO.Path.Combine(destDir, System.IO.Path.GetFileName(file));
+                if (System.IO.File.Exists(fileParameter.Destination))
                 {
                     // With overwrite the existing file is deleted before copying, so a failed copy
                     // leaves neither the old nor the new file.
                     if (overwrite)
-                        DeleteFile(param_.Destination, ref message);
+                        DeleteFile(fileParameter.Destination, ref message);
                     else
                     {
                         message += string.Format(global::JobOrderReader.JobOrderReaderResource.DestinationFilePathIsExist,
-                            param_.Source, param_.Destination);
+                            fileParameter.Source, fileParameter.Destination);
                         continue;
                     }
                 }
-                if (!CopyFile(param_, overwrite, ref message))
+                if (!CopyFile(fileParameter, overwrite, ref message))
                     ret = false;
             }
             return ret;
