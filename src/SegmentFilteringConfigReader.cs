@@ -11,7 +11,7 @@ namespace Zensaro.WorkflowFramework
         const string BioRegionFilterSetting = "BioRegionFilterSetting";
         const string SegmentFilterSettings = "segmentFilterSettings";
         const string FilterLimitSetting = "FilterLimitSetting";
-        const string FilterSetting = "FilterLimitSettings";
+        const string FilterLimitSettings = "FilterLimitSettings";
         const string bioRegionID = "bioRegionID";
         const string cytoregion = "cytoregion";
         const string annotationType = "annotationType";
@@ -34,7 +34,7 @@ namespace Zensaro.WorkflowFramework
             XmlNode node = xdoc.DocumentElement;
 
             //Verify it's the right one
-            if (node != null && node.Name == FilterSetting && node.HasChildNodes)
+            if (node != null && node.Name == FilterLimitSettings && node.HasChildNodes)
             {
                 foreach (XmlNode reportNode in node.ChildNodes)
                 {
