@@ -5,7 +5,7 @@ using System.Xml;
 namespace Zensaro.WorkflowFramework
 {
     /// <summary>
-    /// JobOrderReader contains methods that are used to read job order xml file into job ordre model.
+    /// JobOrderReader contains methods that are used to read job order xml file into job order model.
     /// </summary>
     public class JobOrderReader
     {
